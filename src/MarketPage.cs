@@ -127,7 +127,7 @@ public class MarketPage : Page
 	public void HandleNextButtonPress (FButton button)
 	{
 		// The 3 must match the last index of items, or the two arrows wrap at different places.
-		selectedMoto = (int)selectedMoto >= 3 ? MotoEnum.MotoHarleyDavidsonStandar : (MotoEnum)((int)selectedMoto + 1);
+		selectedMoto = (int)selectedMoto >= 3 ? MotoEnum.Harley : (MotoEnum)((int)selectedMoto + 1);
 		RefreshSelection ();
 	}
 
