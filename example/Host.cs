@@ -93,10 +93,25 @@ public static class Host {
 		return buttons;
 	}
 
+	public static Page Page () {
+		return (Page)Futile.stage.children.Find(node => node is Page);
+	}
+
+	/// <summary>
+	/// The texts of the labels on stage that show any.
+	/// </summary>
+	public static List<string> Labels () {
+		List<string> labels = new List<string>();
+		foreach (FNode node in Futile.stage.Nodes()) {
+			FLabel label = node as FLabel;
+			if (label != null && label.text != "") labels.Add(label.text);
+		}
+		return labels;
+	}
+
 	public static string Show () {
 		StringBuilder screen = new StringBuilder();
-		Page page = (Page)Futile.stage.children.Find(node => node is Page);
-		screen.AppendFormat("page {0}, state {1}, score {2}, money {3}\n", page == null ? "none" : page.GetType().Name, Game.State, Game.Score, Game.Money);
+		screen.AppendFormat("page {0}, state {1}, score {2}, money {3}\n", Page() == null ? "none" : Page().GetType().Name, Game.State, Game.Score, Game.Money);
 		screen.AppendFormat("bike speed {0} at {1}\n", Player.Speed, Player.Instance.transform.position);
 		foreach (Enemy enemy in UnityEngine.Object.FindObjectsOfType<Enemy>()) {
 			screen.AppendFormat("car in lane {0} at {1}, {2}\n", enemy.Pos, enemy.transform.position, enemy.state);
@@ -110,9 +125,8 @@ public static class Host {
 		foreach (KeyValuePair<string, Vector2> button in Buttons()) {
 			screen.AppendFormat("button {0} at {1} {2}\n", button.Key, button.Value.x, button.Value.y);
 		}
-		foreach (FNode node in Futile.stage.Nodes()) {
-			FLabel label = node as FLabel;
-			if (label != null && label.text != "") screen.AppendFormat("label \"{0}\"\n", label.text);
+		foreach (string label in Labels()) {
+			screen.AppendFormat("label \"{0}\"\n", label);
 		}
 		return screen.ToString();
 	}
