@@ -15,7 +15,7 @@ public abstract class GameTest {
 		FSoundManager.isMuted = false;
 		CameraController.CurrentCamera = 1;
 		Enemy.enemyTurning = false;
-		Input.acceleration = Vector3.zero;
+		Input.acceleration = new Vector3();
 		UnityEngine.Random.InitState(1);
 		Scene.Build();
 		Host.Frame();

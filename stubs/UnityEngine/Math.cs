@@ -24,7 +24,6 @@ namespace UnityEngine {
 			this.z = z;
 		}
 
-		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
 		public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
 		public static Vector3 right { get { return new Vector3(1, 0, 0); } }
@@ -156,10 +155,6 @@ namespace UnityEngine {
 	}
 
 	public struct Color {
-		public float r;
-		public float g;
-		public float b;
-		public float a;
 	}
 
 	public static class Mathf {

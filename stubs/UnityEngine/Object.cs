@@ -24,7 +24,7 @@ namespace UnityEngine {
 		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation) {
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
 			Dictionary<Component, Component> clones = new Dictionary<Component, Component>();
-			GameObject clone = Clone(source, clones);
+			GameObject clone = Clone(source, null, clones);
 			clone.name = source.name + "(Clone)";
 			clone.transform.position = position;
 			clone.transform.rotation = rotation;
@@ -39,10 +39,11 @@ namespace UnityEngine {
 		/// instance fields, as Unity copies serialized fields. The clone is live, so Instantiate runs
 		/// Awake on it.
 		/// </summary>
-		static GameObject Clone (GameObject source, Dictionary<Component, Component> clones) {
+		static GameObject Clone (GameObject source, Transform parent, Dictionary<Component, Component> clones) {
 			GameObject clone = new GameObject(source.name);
 			clone.tag = source.tag;
 			clone.layer = source.layer;
+			clone.transform.parent = parent;
 			clone.transform.localPosition = source.transform.localPosition;
 			clone.transform.localRotation = source.transform.localRotation;
 			foreach (Component component in source.components) {
@@ -54,7 +55,7 @@ namespace UnityEngine {
 				clones[component] = copy;
 			}
 			foreach (Transform child in source.transform.children) {
-				Clone(child.gameObject, clones).transform.parent = clone.transform;
+				Clone(child.gameObject, clone.transform, clones);
 			}
 			return clone;
 		}
