@@ -180,7 +180,9 @@ public class Enemy : MonoBehaviour {
 			
 			if (translateDirection.z < Speed) {
 				if (can_turn && can_turn_right) {
+					last_turn_at = Time.time;
 					state = EnemyStateEnum.turning_right;
+					enemyTurning = true;
 					translateDirection.x = (float)SideSpeed;
 					Pos++;
 				} else {

@@ -58,6 +58,20 @@ public class RuleTests : GameTest {
 	}
 
 	[Fact]
+	public void CarTurningBackAfterOvertakingHoldsTheTurn () {
+		Enemy[] cars = Traffic(3);
+		Place(cars[0], 1, 200, 0.5f);
+		cars[0].state = Enemy.EnemyStateEnum.slowing_down;
+		cars[0].translateDirection.z = 0;
+		Place(cars[1], 0, 420, 0.3f);
+		Place(cars[2], 0, 400, 0.8f);
+		Host.Frame();
+		Assert.Equal(Enemy.EnemyStateEnum.turning_right, cars[0].state);
+		Assert.Single(cars, car => car.is_turning);
+		Assert.True(Enemy.enemyTurning);
+	}
+
+	[Fact]
 	public void PrefsReadEachKeyOnceAndWriteOnlyOnFlush () {
 		Assert.Equal(0, Prefs.Get("money", 0));
 		PlayerPrefs.SetInt("money", 7);
