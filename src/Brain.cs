@@ -97,7 +97,7 @@ public class Brain : MonoBehaviour {
 			float rail_y = 1.0f;
 			Vector3 pos = new Vector3(rail_x, rail_y, PlayerCar.transform.position.z + UnityEngine.Random.Range(100f, 300f));
 		
-			GameObject coin = (GameObject)UnityEngine.Object.Instantiate(Coin, pos, new Quaternion(0f, 0f, 0f, 0f));
+			GameObject coin = (GameObject)UnityEngine.Object.Instantiate(Coin, pos, Quaternion.identity);
 			coin.transform.parent = coinsHolder.transform;
 			_coins.Add(coin);
 		}

@@ -157,11 +157,11 @@ public class Player : MonoBehaviour
 		// Road edges are fixed at x -11 and 9; hitting either resets the heading.
 		if (pos.x < -11){
 			pos.x = -11;
-			transform.rotation = new Quaternion(0, 0, 0, 0);
+			transform.rotation = Quaternion.identity;
 		}
 		if (pos.x > 9){
 			pos.x = 9;
-			transform.rotation = new Quaternion(0, 0, 0, 0);
+			transform.rotation = Quaternion.identity;
 		}
 			
 		transform.position = pos;

@@ -61,6 +61,7 @@ public class JobTests : GameTest {
 		Assert.Equal(10, cars.Length);
 		Assert.Equal(10, coins.Length);
 		Assert.All(cars, car => Assert.InRange(car.transform.position.z, Bike.position.z + 150, Bike.position.z + 600));
+		Assert.All(coins, coin => Assert.InRange(coin.transform.rotation.eulerAngles.y, 1, 20));
 		cars[0].transform.position = Bike.position + new Vector3(-8, 0, -60);
 		cars[1].transform.position = Bike.position + new Vector3(-8, 0, 700);
 		coins[0].transform.position = Bike.position + new Vector3(0, 0, -60);

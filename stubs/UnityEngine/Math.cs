@@ -59,7 +59,7 @@ namespace UnityEngine {
 
 	/// <summary>
 	/// Euler angles are in degrees and apply z, then x, then y, as in Unity. A quaternion of all
-	/// zeros acts as no rotation.
+	/// zeros is no rotation: whatever it turns becomes NaN.
 	/// </summary>
 	public struct Quaternion {
 		public float x;
@@ -79,7 +79,7 @@ namespace UnityEngine {
 		internal Quaternion unit {
 			get {
 				float n = (float)Math.Sqrt(x * x + y * y + z * z + w * w);
-				return n == 0 ? identity : new Quaternion(x / n, y / n, z / n, w / n);
+				return new Quaternion(x / n, y / n, z / n, w / n);
 			}
 		}
 
