@@ -59,7 +59,7 @@ namespace UnityEngine {
 
 	/// <summary>
 	/// Euler angles are in degrees and apply z, then x, then y, as in Unity. A quaternion of all
-	/// zeros is no rotation: whatever it turns becomes NaN.
+	/// zeros is not a valid rotation: whatever it turns becomes NaN.
 	/// </summary>
 	public struct Quaternion {
 		public float x;
