@@ -69,7 +69,7 @@ public class Enemy : MonoBehaviour {
 	protected float min_turn_frecuency;
 	
 	/// <summary>
-	/// Longest car length, used as a ray length. enoughSpaceToPosition repeats the same 36.
+	/// Longest car length, used as a ray length.
 	/// </summary>
 	protected int largestEnemy = 36;
 	
@@ -125,13 +125,7 @@ public class Enemy : MonoBehaviour {
 		return false;
 	}
 	public bool enoughSpaceToPosition (Vector3 point) {
-		// 36 is the size of the largest car
-		int boundsLeng = 36;
-		double distance = boundsLeng * 0.5;
-		
 		point = point + Vector3.up;
-		
-		Vector3 betweenFoundPointWithDistance = point + Vector3.up + new Vector3(0,0,(float)distance);
 		
 		// Each ray covers this car's full length (twice its z extent) in one direction.
 		if (Physics.Raycast(point, transform.forward, bounds.extents.z * 2, enemiesLayerMask) // left point
