@@ -88,7 +88,7 @@ public class Enemy : MonoBehaviour {
 		
 		acceleration = UnityEngine.Random.Range(40f, 60f);
 		// Braking is half the acceleration, so 20..30 units/s².
-		deAcceleration = (float)(acceleration * 0.5);
+		deAcceleration = acceleration * 0.5f;
 		
 		// Get position to place enemy
 		float rail_x = Brain.rails[Pos];
@@ -112,12 +112,12 @@ public class Enemy : MonoBehaviour {
 	public bool isInsideEnemy (Vector3 point) {
 		// Casts 18 units toward the point from both sides along z. A hit means the point lies
 		// within another enemy's length.
-		double boundsLeng = largestEnemy * 0.5;
+		float boundsLeng = largestEnemy * 0.5f;
 		
-		Vector3 betweenFoundPoint = point + Vector3.up - new Vector3(0,0,(float)boundsLeng);
-		Vector3 betweenFoundPointWithDistance = point + Vector3.up + new Vector3(0,0,(float)boundsLeng);
+		Vector3 betweenFoundPoint = point + Vector3.up - new Vector3(0,0,boundsLeng);
+		Vector3 betweenFoundPointWithDistance = point + Vector3.up + new Vector3(0,0,boundsLeng);
 		
-		if (Physics.Raycast(betweenFoundPoint, transform.forward, (float)boundsLeng, enemiesLayerMask) || Physics.Raycast(betweenFoundPointWithDistance, -transform.forward, (float)boundsLeng, enemiesLayerMask))
+		if (Physics.Raycast(betweenFoundPoint, transform.forward, boundsLeng, enemiesLayerMask) || Physics.Raycast(betweenFoundPointWithDistance, -transform.forward, boundsLeng, enemiesLayerMask))
 		{
 			return true;
 		}
@@ -252,7 +252,7 @@ public class Enemy : MonoBehaviour {
 						last_turn_at = Time.time;
 						state = EnemyStateEnum.turning_left;
 						enemyTurning = true;
-						translateDirection.x = (float)(0 - SideSpeed);
+						translateDirection.x = (float)-SideSpeed;
 						Pos--;
 					} else {
 						if (can_turn_right) {
