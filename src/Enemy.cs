@@ -62,7 +62,7 @@ public class Enemy : MonoBehaviour {
 	
 	protected int _pos;
 	protected float _speedFactor = 0;
-	protected Enemy.EnemyStateEnum _state;
+	protected EnemyStateEnum _state;
 	
 	protected float rails_width;
 	protected float collider_width;
@@ -225,12 +225,12 @@ public class Enemy : MonoBehaviour {
 			}
 		}
 		
-		Enemy enemy_ahead_turning;
+		Enemy leader;
 		
 		if (is_turning) {
 			// While changing lane, matches the speed of any car ahead in the target lane.
-			if (null != (enemy_ahead_turning = this.enemy_ahead_turning)) {
-				translateDirection.z = enemy_ahead_turning.translateDirection.z;
+			if (null != (leader = enemy_ahead_turning)) {
+				translateDirection.z = leader.translateDirection.z;
 			}
 		} else {
 			
@@ -242,10 +242,10 @@ public class Enemy : MonoBehaviour {
 				state = EnemyStateEnum.slowing_down;
 			}
 			
-			if (null != (enemy_ahead_turning = this.enemy_ahead)) {
+			if (null != (leader = enemy_ahead)) {
 				// Blocked in its own lane: it matches the leader's speed, then tries left before
 				// right.
-				translateDirection.z = enemy_ahead_turning.translateDirection.z;
+				translateDirection.z = leader.translateDirection.z;
 				
 				if (can_turn) {
 					if (can_turn_left) {
@@ -289,7 +289,7 @@ public class Enemy : MonoBehaviour {
 		}
 	}
 	
-	public Enemy.EnemyStateEnum state {
+	public EnemyStateEnum state {
 		get {
 			return _state;
 		}
