@@ -42,7 +42,7 @@ public class InGamePage : Page, FSingleTouchableInterface
 		moneyLabel.anchorY = 1;
 		AddChild(moneyLabel);
 
-		speedometer.SetPosition (-0, -376);
+		speedometer.SetPosition (0, -376);
 		AddChild (speedometer);
 
 		speedLabel.SetPosition (0, -370);

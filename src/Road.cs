@@ -53,12 +53,10 @@ public class Road : MonoBehaviour
 	{
 		foreach (GameObject road in roads){
 			
-			float tmp = 0;
 			// Wraps each piece back into 0..totalLenght by subtracting the loop length until it
 			// fits.
 			while (road.transform.position.z >= totalLenght) {
-				tmp = road.transform.position.z - totalLenght;
-				road.transform.position = new Vector3(road.transform.position.x, road.transform.position.y, tmp);
+				road.transform.position = new Vector3(road.transform.position.x, road.transform.position.y, road.transform.position.z - totalLenght);
 			}
 
 		}
