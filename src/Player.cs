@@ -61,9 +61,8 @@ public class Player : MonoBehaviour
 			Destroy (moto.gameObject);
 		
 		// Game.SelectedMoto must be a valid index into motos.
-		Moto motoInstance = (Moto)Instantiate(motos[Game.SelectedMoto], transform.position, transform.rotation);
-		motoInstance.transform.parent = this.transform;
-		moto = motoInstance.GetComponent<Moto>();
+		moto = (Moto)Instantiate(motos[Game.SelectedMoto], transform.position, transform.rotation);
+		moto.transform.parent = this.transform;
 
 		_has_hit = false;
 
